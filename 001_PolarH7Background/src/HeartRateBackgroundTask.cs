@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using Windows.ApplicationModel.Background;
 using Windows.Data.Xml.Dom;
 using Windows.Devices.Bluetooth.Background;
-using Windows.Devices.Bluetooth.GenericAttributeProfile;
 using Windows.Storage;
 using Windows.UI.Notifications;
 namespace PolarH7Background
