@@ -16,35 +16,33 @@ namespace PolarH7Background
                                     DataReader reader = DataReader.FromBuffer(buffer);
                                     reader.ReadBytes(data);
 
-                                    // Despite its name, this is the read offset into data, not the
-                                    // flags; the flags byte sits at offset 0.
-                                    byte flags = 0;
-                            byte header = data[flags];
+                                    byte position = 0;
+                            byte header = data[position];
                                             // Bit 0 set means the heart rate is 16 bits wide; bit
                                             // 3 set means an energy field follows. Other flag bits
                                             // are ignored.
                                             bool isHeartRateValueSizeLong = (header & (1 << 0)) != 0;
                                 bool hasExpendedEnergy = (header & (1 << 3)) != 0;
-                                            flags += 1;
+                                            position += 1;
                                             UInt16 heartRateValue = 0;
                                             if (isHeartRateValueSizeLong)
                                             {
                                                 // Little-endian: bytes 0x2C 0x01 give 0x012C = 300.
-                                                heartRateValue = (UInt16)((data[flags + 1] << 8) + data[flags]);
-                    flags += 2;
+                                                heartRateValue = (UInt16)((data[position + 1] << 8) + data[position]);
+                    position += 2;
                 }
                                             else
                                             {
-                                                heartRateValue = data[flags];
-                    flags += 1;
+                                                heartRateValue = data[position];
+                    position += 1;
                 }
                                             UInt16 expendedEnergy = 0;
                                             if (hasExpendedEnergy)
                                             {
                         // Energy comes right after the heart rate, so its offset is 2 or 3
                         // depending on the heart-rate width.
-                        expendedEnergy = (UInt16)((data[flags + 1] << 8) + data[flags]);
-                        flags += 2;
+                        expendedEnergy = (UInt16)((data[position + 1] << 8) + data[position]);
+                        position += 2;
                                             }
                         HeartRateSample result = new HeartRateSample()
                                     {
