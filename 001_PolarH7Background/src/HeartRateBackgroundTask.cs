@@ -49,8 +49,7 @@ namespace PolarH7Background
                     container.Values.Add("_lastNotify", JsonConvert.SerializeObject(DateTime.Now));
 
                 string message = string.Format("Heart rate changed to {0} .", measurement.HeartRateValue);
-                ToastTemplateType toastTemplate = ToastTemplateType.ToastText01;
-                XmlDocument toastXml = ToastNotificationManager.GetTemplateContent(toastTemplate);
+                XmlDocument toastXml = ToastNotificationManager.GetTemplateContent(ToastTemplateType.ToastText01);
                 // ToastText01 has a single text element, so the first match is the only one.
                 IXmlNode node = toastXml.SelectSingleNode("/toast/visual/binding/text");
                 node.InnerText = message;

@@ -44,13 +44,12 @@ namespace PolarH7Background
                         expendedEnergy = (UInt16)((data[position + 1] << 8) + data[position]);
                         position += 2;
                                             }
-                        HeartRateSample result = new HeartRateSample()
+                        return new HeartRateSample()
                                     {
                                         HeartRateValue = heartRateValue,
                                                      HasExpendedEnergy = hasExpendedEnergy,
                                                      ExpendedEnergy = expendedEnergy,
                                     };
-                                    return result;
                                     }
     }
 }

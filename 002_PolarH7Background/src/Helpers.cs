@@ -10,9 +10,8 @@ namespace PolarH7Background
     {
         public static HeartRateMeasurement ProcessData(IBuffer buffer)
         {
-            var dataLength = (int)buffer.Length;
             // Create a new array for the data
-            var data = new byte[dataLength];
+            var data = new byte[buffer.Length];
             // Create a reader so we can read the buffer as we want
             DataReader.FromBuffer(buffer).ReadBytes(data);
             // Start at position 0 in the data
@@ -34,7 +33,7 @@ namespace PolarH7Background
             }
             else
             {
-                heartValue = (ushort)data[position];
+                heartValue = data[position];
                 position++;
             }
 

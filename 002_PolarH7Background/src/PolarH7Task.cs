@@ -27,7 +27,7 @@ namespace PolarH7Background
                 var hrm = Helpers.ProcessData(details.Value);
 
                 var localSettings = ApplicationData.Current.LocalSettings;
-                if ((!localSettings.Containers.ContainsKey("AppSettings")))
+                if (!localSettings.Containers.ContainsKey("AppSettings"))
                     container = localSettings.CreateContainer("AppSettings", ApplicationDataCreateDisposition.Always);
                 else
                     container = localSettings.Containers["AppSettings"];
